@@ -119,6 +119,10 @@ namespace CoreNET.Common.UI
             {
                 UtilityUI.SetDataKeysFromGridView(ugrv_list, e.RowIndex, (BaseBO)dc);
                 dc.SetPageKey(HttpContext.Current);
+                // A grid bound by hand leaves NewValues empty: the row's cells give them.
+                GridViewRow row = ugrv_list.Rows[e.RowIndex];
+                for (int i = 0; i < ugrv_list.Columns.Count; i++)
+                    ugrv_list.Columns[i].ExtractValuesFromCell(e.NewValues, (DataControlFieldCell)row.Cells[i], row.RowState, true);
                 foreach (DictionaryEntry value in e.NewValues)
                     dc.SetValue((string)value.Key, value.Value);
                 err = dc.ValidateValue(HttpContext.Current);

@@ -26,10 +26,18 @@ namespace CoreNET.Common.UI
         }
         /// <summary>
         /// Puts a LabelField for each column after the grid's own columns, in place of the ones
-        /// added before; modeGrid false makes them read-only.
+        /// added before; modeGrid false makes them read-only. Fields that are already there stay,
+        /// since a changed column list is saved with the field types and, on the next postback,
+        /// rebuilds the columns without the templates of the view's own.
         /// </summary>
         public static void AddFields(GridView grid, string[] columns, bool modeGrid)
         {
+            string added = "";
+            foreach (DataControlField field in grid.Columns)
+                if (field is LabelField)
+                    added += ((LabelField)field).DataField + ",";
+            if (added == string.Join(",", columns) + ",")
+                return;
             for (int i = grid.Columns.Count - 1; i >= 0; i--)
                 if (grid.Columns[i] is LabelField)
                     grid.Columns.RemoveAt(i);

@@ -284,9 +284,7 @@ public class Ascx_ViewList : System.Web.UI.UserControl
             uchk_delete.Checked = ((CheckBox)sender).Checked;
             string tp = uchk_delete.ToolTip;
             int indx = Int32.Parse(tp);
-            // The selected flag is only refreshed at the row with index 0; every other row reuses
-            // the last value set.
-            if (indx == 0) selected = uchk_delete.Checked;
+            selected = uchk_delete.Checked;
             BaseBO obj = (BaseBO)listrows[indx];
             obj.Selected = selected;
         }

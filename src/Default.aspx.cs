@@ -66,31 +66,27 @@ public class _Default : Page, IViewList, IViewList2, IViewList3
         Wire(list3);
         list3.BasePage = screen3;
         list3.BasePageParent = screen2;
-        list3.Position = 3;
     }
 
     protected void Page_Load(object sender, EventArgs e)
     {
+        // Set once the rows are back from the view state: it puts their checkboxes in the client
+        // array CheckBoxIDs3, and the checkbox handlers read it.
+        list3.Position = 3;
         if (!IsPostBack)
             UtilityUI.ShowError(screen1.BindList(false), ulbl_Error);
     }
 
-    protected void Page_PreRender(object sender, EventArgs e)
-    {
-        // The rows exist now, so their checkboxes go into the client array CheckBoxIDs3.
-        list3.Position = 3;
-    }
-
     /// <summary>
     /// Stores the three levels' data controls where the lists read them, with 25 records at level
-    /// 1, three for each level-1 record but the second at level 2, and three for each level-2
+    /// 1, three for each level-1 record but the second at level 2, and twelve for each level-2
     /// record at level 3.
     /// </summary>
     private void Seed()
     {
         System.Collections.ArrayList ids = SampleRecord.Seed(Session, 1, new int[] { 0 }, 25);
         ids.Remove(2);
-        SampleRecord.Seed(Session, 3, SampleRecord.Seed(Session, 2, ids, 3), 3);
+        SampleRecord.Seed(Session, 3, SampleRecord.Seed(Session, 2, ids, 3), 12);
         Session["LIST"] = Properties(new SampleRecord(1));
         Session[ConstantApp.SESSION_OBJECT_FOR_LIST_DETIL1] = Session[ConstantApp.SESSION_OBJECT_FOR_LIST_DETIL] = Properties(new SampleRecord(2));
         Session[ConstantApp.SESSION_OBJECT_FOR_LIST_DETIL_DETIL1a] = Session[ConstantApp.SESSION_OBJECT_FOR_LIST_DETIL_DETIL] = Properties(new SampleRecord(3));

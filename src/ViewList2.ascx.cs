@@ -808,10 +808,7 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
             cb.Checked = ((CheckBox)sender).Checked;
             st = (string)cb.ToolTip;
             idx = int.Parse(st);
-            // select is only set when the row with index 0 is reached. On any page that does not
-            // contain row 0, every row is marked with false, whatever the header box says.
-            if (idx == 0)
-                select = cb.Checked;
+            select = cb.Checked;
             bbo = (BaseBO)(rows[idx]);            
             bbo.Selected = select;
         }
