@@ -19,11 +19,11 @@
     <asp:Panel ID="pnl_list_detil2" runat="server" Visible="false">
         <h3><asp:Label ID="ulbl_title_list2" runat="server" /></h3>
         <uc:ViewList2 ID="list2" runat="server" />
-    </asp:Panel>
-    <asp:Panel ID="upnl_find3" runat="server" Visible="false" />
-    <asp:Panel ID="pnl_list_detil3" runat="server" Visible="false">
-        <h3><asp:Label ID="ulbl_title_list3" runat="server" /></h3>
-        <uc:ViewList ID="list3" runat="server" />
+        <asp:Panel ID="upnl_find3" runat="server" Visible="false" />
+        <asp:Panel ID="pnl_list_detil3" runat="server" Visible="false">
+            <h3><asp:Label ID="ulbl_title_list3" runat="server" /></h3>
+            <uc:ViewList ID="list3" runat="server" />
+        </asp:Panel>
     </asp:Panel>
 </form>
 </body>

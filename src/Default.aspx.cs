@@ -54,7 +54,11 @@ public class _Default : Page, IViewList, IViewList2, IViewList3
         list1.ulbl_title_list2 = ulbl_title_list2;
         list1.pnl_list_detil3 = pnl_list_detil3;
         list1.upnl_find3 = upnl_find3;
-        list1.LinkStatusDetil = delegate { ShowDetail(pnl_list_detil2, upnl_find2, list2.GetList()); };
+        list1.LinkStatusDetil = delegate
+        {
+            ShowDetail(pnl_list_detil2, upnl_find2, list2.GetList());
+            pnl_list_detil3.Visible = upnl_find3.Visible = false;
+        };
 
         Wire(list2, screen2, screen3, screen1, 2);
         list2.ugrv_list2 = list3.GetList();
@@ -134,7 +138,7 @@ public class _Default : Page, IViewList, IViewList2, IViewList3
             list.GetType().GetProperty(name).SetValue(list, typeof(_Default).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this), null);
     }
 
-    /// <summary>Opens a detail list on its first page.</summary>
+    /// <summary>Opens a detail list on its first page; a new master closes the level below it.</summary>
     private void ShowDetail(Panel list, Panel find, GridView grid)
     {
         list.Visible = true;

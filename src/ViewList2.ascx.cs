@@ -559,6 +559,8 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
     public void ugrv_list_PageIndexChanging(object sender, GridViewPageEventArgs e)
     {
         if (BasePage != null) {
+            // Saves the ticks of the page being left before the page changes.
+            selectedCheckboxes(((GridView)ugrv_list).PageIndex, ((GridView)ugrv_list).PageSize);
             Exception err = BasePage.ugrv_list_PageIndexChanging(sender, e);
 
             pnl_list_detil2.Visible = false;

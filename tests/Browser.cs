@@ -45,7 +45,8 @@ public class Browser
         fields["__EVENTTARGET"] = target;
         fields["__EVENTARGUMENT"] = argument;
         change?.Invoke(fields);
-        var response = client.PostAsync("Default.aspx", new FormUrlEncodedContent(fields)).Result;
+        string action = WebUtility.HtmlDecode(Regex.Match(Html, "<form [^>]*action=\"([^\"]*)\"").Groups[1].Value);
+        var response = client.PostAsync(action, new FormUrlEncodedContent(fields)).Result;
         Html = response.Content.ReadAsStringAsync().Result;
         Assert.True(response.IsSuccessStatusCode, Html);
         return Html;
