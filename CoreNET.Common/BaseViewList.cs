@@ -69,8 +69,7 @@ namespace CoreNET.Common.UI
             try
             {
                 int index = int.Parse(e.CommandArgument.ToString());
-                UtilityUI.SetDataKeysFromGridView(ugrv_list, index, (BaseBO)dc);
-                dc.SetPageKey(HttpContext.Current);
+                LoadRow(index);
                 if (e.CommandName == "Select")
                 {
                     ugrv_list.SelectedIndex = index;
@@ -81,6 +80,12 @@ namespace CoreNET.Common.UI
             }
             catch (Exception ex) { return ex; }
             return null;
+        }
+        /// <summary>Loads the record of the grid row into the data control.</summary>
+        private void LoadRow(int rowIndex)
+        {
+            UtilityUI.SetDataKeysFromGridView(ugrv_list, rowIndex, (BaseBO)dc);
+            dc.SetPageKey(HttpContext.Current);
         }
         public Exception ugrv_list_RowCreated(object sender, GridViewRowEventArgs e)
         {
@@ -117,8 +122,7 @@ namespace CoreNET.Common.UI
             Exception err;
             try
             {
-                UtilityUI.SetDataKeysFromGridView(ugrv_list, e.RowIndex, (BaseBO)dc);
-                dc.SetPageKey(HttpContext.Current);
+                LoadRow(e.RowIndex);
                 // A grid bound by hand leaves NewValues empty: the row's cells give them.
                 GridViewRow row = ugrv_list.Rows[e.RowIndex];
                 for (int i = 0; i < ugrv_list.Columns.Count; i++)

@@ -44,6 +44,15 @@ public class SampleRecord : BaseBO, IDataControlUI
         return (IList)context.Session["rows" + _Level];
     }
 
+    /// <summary>The stored record whose ID this record holds, or null when there is none.</summary>
+    private SampleRecord Stored(HttpContext context)
+    {
+        foreach (SampleRecord row in Rows(context))
+            if (row.ID == ID)
+                return row;
+        return null;
+    }
+
     /// <summary>
     /// Stores perParent records for each parent ID, numbered from 1 in each group: the first is
     /// of type "H" and the third fails the rule. Returns the new IDs.
@@ -75,13 +84,10 @@ public class SampleRecord : BaseBO, IDataControlUI
     /// <summary>Loads the rest of the record whose ID this record holds.</summary>
     public void SetPageKey(HttpContext context)
     {
-        foreach (SampleRecord row in Rows(context))
-            if (row.ID == ID)
-            {
-                CopyFrom(row);
-                return;
-            }
-        throw new Exception("Data " + ID + " tidak ditemukan.");
+        SampleRecord row = Stored(context);
+        if (row == null)
+            throw new Exception("Data " + ID + " tidak ditemukan.");
+        CopyFrom(row);
     }
     public Exception ValidateValue(HttpContext context)
     {
@@ -113,9 +119,7 @@ public class SampleRecord : BaseBO, IDataControlUI
     }
     public override void Save(HttpContext context)
     {
-        foreach (SampleRecord row in Rows(context))
-            if (row.ID == ID)
-                row.CopyFrom(this);
+        Stored(context).CopyFrom(this);
     }
     public override void Delete(HttpContext context)
     {
