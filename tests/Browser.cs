@@ -1,6 +1,7 @@
 using Xunit;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
@@ -77,6 +78,22 @@ public class Browser
     public bool Ticked(string list, string row)
     {
         return Regex.IsMatch(Html, "<input id=\"" + list + "_ugrv_list_" + row + "_uchk_delete_\\d+\" type=\"checkbox\" name=\"[^\"]*\" checked=\"checked\"");
+    }
+
+    /// <summary>Opens level 3 on the twelve details of record 2.1, the first detail of record 1.1.</summary>
+    public static Browser Level3(string query = "")
+    {
+        var browser = new Browser(query);
+        browser.Post("list1$ugrv_list", "Select$0");
+        browser.Post("list2$ugrv_list", "Select$0");
+        Assert.Equal(System.Linq.Enumerable.Range(1, 10).Select(i => "Record 3." + i), browser.Names("list3"));
+        return browser;
+    }
+
+    /// <summary>Checks that the list's row with this DataItemIndex is the one shown selected.</summary>
+    public void AssertSelected(string list, int row)
+    {
+        Assert.Matches("<tr class=\"selected\">\\s*<td><span title=\"" + row + "\"><input id=\"" + list + "_", Html);
     }
 
     public string Text(string id)

@@ -12,7 +12,7 @@ public class DetailTests
         Assert.Equal(new[] { "Record 2.4", "Record 2.5", "Record 2.6" }, browser.Names("list2"));
         Assert.Equal("Level 2", browser.Text("ulbl_title_list2"));
         Assert.Equal("Level 2", browser.Text("ulbl_link2"));
-        Assert.Matches("<tr class=\"selected\">\\s*<td><span title=\"2\"><input id=\"list1_", browser.Html);
+        browser.AssertSelected("list1", 2);
     }
 
     [Fact]
@@ -23,7 +23,7 @@ public class DetailTests
         browser.Post("list2$ugrv_list", "Select$1");
         Assert.Equal(Enumerable.Range(13, 10).Select(i => "Record 3." + i), browser.Names("list3"));
         Assert.Equal("Level 3", browser.Text("ulbl_title_list3"));
-        Assert.Matches("<tr class=\"selected\">\\s*<td><span title=\"1\"><input id=\"list2_", browser.Html);
+        browser.AssertSelected("list2", 1);
         browser.Post("list1$ugrv_list", "Select$2");
         Assert.DoesNotContain("id=\"pnl_list_detil3\"", browser.Html);
     }
@@ -34,7 +34,7 @@ public class DetailTests
         var browser = new Browser("?RefreshFilter=true");
         browser.Post("list1$ugrv_list", "Select$3");
         Assert.Matches("id=\"ugrv_filter\"[\\s\\S]*<td>Record 1.4</td>", browser.Html);
-        Assert.Matches("<tr class=\"selected\">\\s*<td><span title=\"3\"><input id=\"list1_", browser.Html);
+        browser.AssertSelected("list1", 3);
         Assert.Equal(new[] { "Record 2.7", "Record 2.8", "Record 2.9" }, browser.Names("list2"));
     }
 
@@ -74,9 +74,7 @@ public class DetailTests
     {
         foreach (var (command, argument) in new[] { ("list1$ugrv_list", "Page$2"), ("", ""), ("list1$ugrv_list", "Edit$1") })
         {
-            var browser = new Browser();
-            browser.Post("list1$ugrv_list", "Select$0");
-            browser.Post("list2$ugrv_list", "Select$0");
+            var browser = Browser.Level3();
             Assert.Contains("id=\"pnl_list_detil3\"", browser.Html);
             if (command == "") browser.Delete("list1"); else browser.Post(command, argument);
             Assert.DoesNotContain("id=\"pnl_list_detil2\"", browser.Html);

@@ -7,16 +7,6 @@ public class ListTests
 {
     static readonly string[] Level1Page3 = { "Record 1.21", "Record 1.22", "Record 1.23", "Record 1.24", "Record 1.25" };
 
-    /// <summary>Opens level 3 on the twelve details of record 2.1, the first detail of record 1.1.</summary>
-    static Browser Level3(string query = "")
-    {
-        var browser = new Browser(query);
-        browser.Post("list1$ugrv_list", "Select$0");
-        browser.Post("list2$ugrv_list", "Select$0");
-        Assert.Equal(Enumerable.Range(1, 10).Select(i => "Record 3." + i), browser.Names("list3"));
-        return browser;
-    }
-
     /// <summary>Posts the update of a row in edit mode with its Qty (its last text box) typed.</summary>
     static void Update(Browser browser, string row, string command, string qty)
     {
@@ -33,7 +23,7 @@ public class ListTests
     [Fact]
     public void PagerShowsThePageAskedFor()
     {
-        var browser = Level3();
+        var browser = Browser.Level3();
         browser.Post("list3$ugrv_list", "Page$2");
         Assert.Equal(new[] { "Record 3.11", "Record 3.12" }, browser.Names("list3"));
         Assert.Contains("__doPostBack(&#39;list3$ugrv_list&#39;,&#39;Page$1&#39;)", browser.Html);
@@ -42,16 +32,16 @@ public class ListTests
     [Fact]
     public void SelectLoadsTheRowAndNamesIt()
     {
-        var browser = Level3();
+        var browser = Browser.Level3();
         browser.Post("list3$ugrv_list", "Select$1");
         Assert.Equal("Record 3.2", browser.Text("ulbl_title_form"));
-        Assert.Matches("<tr class=\"selected\">\\s*<td><span title=\"1\"><input id=\"list3_", browser.Html);
+        browser.AssertSelected("list3", 1);
     }
 
     [Fact]
     public void SelectOrFormEditOfARecordDeletedMeanwhileShowsTheError()
     {
-        var browser = Level3("?EntryStyle=1");
+        var browser = Browser.Level3("?EntryStyle=1");
         string stale = browser.Html;
         browser.Tick("list3", "ctl03");
         browser.Delete("list3");
@@ -66,7 +56,7 @@ public class ListTests
     [Fact]
     public void TickedRowsAreDeletedAndTheListComesBackWithoutThem()
     {
-        var browser = Level3();
+        var browser = Browser.Level3();
         browser.Tick("list3", "ctl02");
         browser.Tick("list3", "ctl04");
         browser.Delete("list3");
@@ -77,7 +67,7 @@ public class ListTests
     [Fact]
     public void HeaderBoxOnPageTwoSelectsEveryRowOfThatPageOnly()
     {
-        var browser = Level3();
+        var browser = Browser.Level3();
         browser.Post("list3$ugrv_list", "Page$2");
         HeaderBox(browser, "list3", true);
         Assert.True(browser.Ticked("list3", "ctl02") && browser.Ticked("list3", "ctl03"));
@@ -94,7 +84,7 @@ public class ListTests
     [Fact]
     public void HeaderBoxClearedUnselectsEveryRow()
     {
-        var browser = Level3();
+        var browser = Browser.Level3();
         HeaderBox(browser, "list3", true);
         browser.Post("list3$ugrv_list$ctl01$chkAll", "", f => { foreach (var k in f.Keys.Where(k => k.StartsWith("list3$ugrv_list$")).ToList()) f.Remove(k); });
         Assert.False(browser.Ticked("list3", "ctl02"));
@@ -105,7 +95,7 @@ public class ListTests
     [Fact]
     public void TicksComeBackAfterGoingToAnotherPageAndBack()
     {
-        var browser = Level3();
+        var browser = Browser.Level3();
         browser.Tick("list3", "ctl03");
         browser.Post("list3$ugrv_list", "Page$2");
         Assert.False(browser.Ticked("list3", "ctl03"));
@@ -117,14 +107,14 @@ public class ListTests
     [Fact]
     public void EditOpensTheRowInTheGridButRefusesTypeHUnlessForceEdit()
     {
-        var browser = Level3();
+        var browser = Browser.Level3();
         browser.Post("list3$ugrv_list", "Edit$1");
         Assert.Contains("value=\"Record 3.2\"", browser.Html);
         browser.Post("list3$ugrv_list", "Edit$0");
         Assert.Equal("Data ini tidak bisa diedit detilnya!", browser.Text("ulbl_Error"));
         Assert.DoesNotContain("value=\"Record 3.1\"", browser.Html);
 
-        browser = Level3("?ForceEdit=true");
+        browser = Browser.Level3("?ForceEdit=true");
         browser.Post("list3$ugrv_list", "Edit$0");
         Assert.Contains("value=\"Record 3.1\"", browser.Html);
     }
@@ -132,7 +122,7 @@ public class ListTests
     [Fact]
     public void FormEditOpensTheEntryPanelOnTheRecord()
     {
-        var browser = Level3("?EntryStyle=1");
+        var browser = Browser.Level3("?EntryStyle=1");
         browser.Post("list3$ugrv_list", "Edit$1");
         Assert.Matches("<div id=\"upnl_Entry\">\\s*<div>\\s*<table[^>]*id=\"ugrv_entry\"[\\s\\S]*<td>Record 3.2</td>", browser.Html);
         Assert.DoesNotContain("id=\"upnl_Lookup\"", browser.Html);
@@ -151,7 +141,7 @@ public class ListTests
     [Fact]
     public void UpdateSavesTheTypedValueOrSaysWhyNot()
     {
-        var browser = Level3();
+        var browser = Browser.Level3();
         browser.Post("list3$ugrv_list", "Edit$1");
         Update(browser, "ctl03", "Update$1", "25");
         Assert.Matches("<span id=\"ulbl_Error\" style=\"color:Black;\">Data tersimpan.</span>", browser.Html);
@@ -167,7 +157,7 @@ public class ListTests
     [Fact]
     public void CancelLeavesEditModeWithoutSaving()
     {
-        var browser = Level3();
+        var browser = Browser.Level3();
         browser.Post("list3$ugrv_list", "Edit$1");
         Update(browser, "ctl03", "Cancel$1", "99");
         Assert.DoesNotContain("type=\"text\"", browser.Html);
@@ -177,7 +167,7 @@ public class ListTests
     [Fact]
     public void RecordFailingItsRuleIsMarkedInItsValidatedColumn()
     {
-        var browser = Level3();
+        var browser = Browser.Level3();
         Assert.Matches("id=\"list3_ugrv_list_ctl04_ulbl_LabelVal3_2\" title=\"Qty tidak boleh negatif.\" style=\"color:Red;\">-3<", browser.Html);
         Assert.Single(Regex.Matches(browser.Html, "id=\"list3_[^\"]*\" title=\"Qty tidak boleh negatif.\""));
     }
@@ -185,7 +175,7 @@ public class ListTests
     [Fact]
     public void PositionRegistersTheRowCheckboxesInItsClientArray()
     {
-        var browser = Level3();
+        var browser = Browser.Level3();
         browser.Tick("list3", "ctl02");
         Assert.Contains("var CheckBoxIDs3 =  new Array('list3_ugrv_list_ctl02_uchk_delete_0', 'list3_ugrv_list_ctl03_uchk_delete_1',", browser.Html);
     }
