@@ -228,7 +228,7 @@ public class Ascx_ViewList : System.Web.UI.UserControl
                 // the double-quoted JavaScript alert string.
                 string msg = UtilityUI.GetExceptionMessage(ex).Replace("\r", "").Replace("\n", "").Replace("\"", "\'");
                 String csname1 = "PopupError";
-                string script = "alert(\"" + String.Format(msg) + "\")";
+                string script = "alert(\"" + msg + "\")";
                 this.Page.ClientScript.RegisterClientScriptBlock(sender.GetType(), csname1, script, true);
             }
         }
@@ -441,7 +441,5 @@ public class Ascx_ViewList : System.Web.UI.UserControl
         }
         Ids = (string[])arrCheckedIDs.ToArray(typeof(string));
         hiddenCatIDs.Value = string.Join("|", Ids);
-        // The merged list is written straight into the response as encoded text.
-        Response.Write(HttpUtility.HtmlEncode(hiddenCatIDs.Value));
     }
 }

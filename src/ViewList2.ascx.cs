@@ -665,7 +665,7 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
                 // JavaScript string literal in the alert.
                 string message = UtilityUI.GetExceptionMessage(err).Replace("\r", "").Replace("\n", "").Replace("\"", "'");
                 string scriptString =
-                   "alert(\"" + string.Format(message) + "\")";
+                   "alert(\"" + message + "\")";
                 Page.ClientScript.RegisterClientScriptBlock(sender.GetType(), "PopupError", scriptString, true);
             }
 
@@ -912,7 +912,6 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
         // next page change.
         arrId = (string[])catIDList.ToArray(typeof(string));
         hiddenCatIDs.Value = string.Join("|", arrId);
-        Response.Write(HttpUtility.HtmlEncode(hiddenCatIDs.Value));
     }
     #endregion
 

@@ -88,6 +88,7 @@ public class DetailTests
         var browser = new Browser();
         browser.Tick("list1", "ctl05");
         browser.Post("list1$ugrv_list", "Page$3");
+        Assert.StartsWith("<html>", browser.Html);
         browser.Post("list1$ugrv_list", "Page$1");
         Assert.True(browser.Ticked("list1", "ctl05"));
         Assert.False(browser.Ticked("list1", "ctl04"));

@@ -98,6 +98,7 @@ public class ListTests
         var browser = Browser.Level3();
         browser.Tick("list3", "ctl03");
         browser.Post("list3$ugrv_list", "Page$2");
+        Assert.StartsWith("<html>", browser.Html);
         Assert.False(browser.Ticked("list3", "ctl03"));
         browser.Post("list3$ugrv_list", "Page$1");
         Assert.True(browser.Ticked("list3", "ctl03"));
