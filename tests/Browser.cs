@@ -53,10 +53,10 @@ public class Browser
         return Html;
     }
 
-    /// <summary>Ticks or clears a row's box (AutoPostBack) in the list with the given prefix.</summary>
-    public string Tick(string list, string row, bool on = true)
+    /// <summary>Ticks or clears a row's box (AutoPostBack) in the list with the given prefix; the header row ctl01 holds chkAll.</summary>
+    public string Tick(string list, string row, bool on = true, string box = "uchk_delete")
     {
-        string name = list + "$ugrv_list$" + row + "$uchk_delete";
+        string name = list + "$ugrv_list$" + row + "$" + box;
         return Post(name, "", f => { if (on) f[name] = "on"; else f.Remove(name); });
     }
 

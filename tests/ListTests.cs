@@ -14,12 +14,6 @@ public class ListTests
         browser.Post("list3$ugrv_list", command, f => f[box] = qty);
     }
 
-    static string HeaderBox(Browser browser, string list, bool on)
-    {
-        string name = list + "$ugrv_list$ctl01$chkAll";
-        return browser.Post(name, "", f => { if (on) f[name] = "on"; else f.Remove(name); });
-    }
-
     [Fact]
     public void PagerShowsThePageAskedFor()
     {
@@ -69,14 +63,14 @@ public class ListTests
     {
         var browser = Browser.Level3();
         browser.Post("list3$ugrv_list", "Page$2");
-        HeaderBox(browser, "list3", true);
+        browser.Tick("list3", "ctl01", box: "chkAll");
         Assert.True(browser.Ticked("list3", "ctl02") && browser.Ticked("list3", "ctl03"));
         browser.Delete("list3");
         Assert.Equal(Enumerable.Range(1, 10).Select(i => "Record 3." + i), browser.Names("list3"));
 
         browser = new Browser();
         browser.Post("list1$ugrv_list", "Page$2");
-        HeaderBox(browser, "list1", true);
+        browser.Tick("list1", "ctl01", box: "chkAll");
         browser.Delete("list1");
         Assert.Equal(Level1Page3, browser.Names("list1"));
     }
@@ -85,7 +79,7 @@ public class ListTests
     public void HeaderBoxClearedUnselectsEveryRow()
     {
         var browser = Browser.Level3();
-        HeaderBox(browser, "list3", true);
+        browser.Tick("list3", "ctl01", box: "chkAll");
         browser.Post("list3$ugrv_list$ctl01$chkAll", "", f => { foreach (var k in f.Keys.Where(k => k.StartsWith("list3$ugrv_list$")).ToList()) f.Remove(k); });
         Assert.False(browser.Ticked("list3", "ctl02"));
         browser.Delete("list3");
