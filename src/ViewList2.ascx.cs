@@ -14,6 +14,7 @@ using CoreNET.Common;
 
 using CoreNET.Common.UI;
 using CoreNET.Common.Base;
+using CoreNET.Common.Utils;
 using GridViewPaging.Controls;
 using AtlasControlToolkit;
 using Microsoft.Web.UI;
@@ -596,8 +597,9 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
 
     /// <summary>
     /// A row whose Type key is "H" cannot be edited unless ForceEdit is set. A missing Type key is
-    /// ignored. The EntryStyle bits choose the mode: 2 or 4 edit inside the grid, and any other odd
-    /// value opens the entry panel through a made-up Select command.
+    /// ignored. The EntryStyle bits choose the mode: GridView_EditRow or GridView_EditRow_Description
+    /// edit inside the grid, and any other value with the GridView_EditRow_Form bit opens the entry
+    /// panel through a made-up Select command.
     /// </summary>
     protected void ugrv_list_RowEditing(object sender, GridViewEditEventArgs e)
     {
@@ -629,15 +631,15 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
 
 
             int EntryStyle = ((BaseViewList)BasePage).GetViewListProperties().EntryStyle;
-            // This check comes before the bit test, so a style of 2 or 4 never opens the entry
-            // panel even though those values differ only in the higher bits.
-            if (EntryStyle == 2 || EntryStyle == 4)
+            // This check comes before the bit test, so the two in-grid styles never open the
+            // entry panel.
+            if (EntryStyle == (int)WebEnumCollection.ViewListPropertiesEntryStyle.GridView_EditRow || EntryStyle == (int)WebEnumCollection.ViewListPropertiesEntryStyle.GridView_EditRow_Description)
             {
                 UtilityUI.SetDataKeysFromGridView((GridView)sender, e.NewEditIndex, (BaseBO)((IDataControlUI)((BaseViewList)BasePage).dc));
                 err = BasePage.ugrv_list_RowEditing(sender, e);
             }
             else
-            if ((EntryStyle & 1) == 1)
+            if ((EntryStyle & (int)WebEnumCollection.ViewListPropertiesEntryStyle.GridView_EditRow_Form) == (int)WebEnumCollection.ViewListPropertiesEntryStyle.GridView_EditRow_Form)
             {
                 upnl_Entry.Visible = true;
                 upnl_Lookup.Visible = false;
