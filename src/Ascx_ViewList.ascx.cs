@@ -178,7 +178,7 @@ public class Ascx_ViewList : System.Web.UI.UserControl
             {
                 // Reads the row's "Type" data key. Any failure in the lookup, such as a missing
                 // key or a null value, is swallowed and editing goes on.
-                string type = (string)ugrv_list.DataKeys[int.Parse(e.NewEditIndex.ToString())].Values["Type"];
+                string type = (string)ugrv_list.DataKeys[e.NewEditIndex].Values["Type"];
 
                 
                 // Rows of type "H" block editing unless ForceEdit is set.
@@ -196,7 +196,7 @@ public class Ascx_ViewList : System.Web.UI.UserControl
             }
             // EditRow styles edit in place. Form style is checked as a bit flag and instead opens
             // the entry panel by simulating a "Select" row command.
-            int entryStyle = ((BaseViewList)BasePage).GetViewListProperties().EntryStyle;
+            int entryStyle = BasePage.GetViewListProperties().EntryStyle;
             if (entryStyle == (int)WebEnumCollection.ViewListPropertiesEntryStyle.GridView_EditRow || entryStyle == (int)WebEnumCollection.ViewListPropertiesEntryStyle.GridView_EditRow_Description)
             {
                 UtilityUI.SetDataKeysFromGridView((GridView)sender, e.NewEditIndex, (BaseBO)((BaseViewList)BasePage).dc);
@@ -332,7 +332,7 @@ public class Ascx_ViewList : System.Web.UI.UserControl
         if (e.Row.RowIndex < 0)
             return;
 
-        IDataControlUI obj = (IDataControlUI)((BaseViewList)BasePage).dc;
+        IDataControlUI obj = ((BaseViewList)BasePage).dc;
         string[] fields = obj.GetFields();
         object[] values= new object[fields.Length];
         for (int i = 0; i < values.Length; i++)

@@ -248,7 +248,7 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
             // With no BasePage2 there is no linked list, so Select is handled by BasePage alone.
             if (BasePage2 != null)
             {
-                UtilityUI.SetDataKeysFromGridView((GridView)sender, int.Parse(e.CommandArgument.ToString()), (BaseBO)((IDataControlUI)((BaseViewList)BasePage).dc));
+                UtilityUI.SetDataKeysFromGridView((GridView)sender, int.Parse(e.CommandArgument.ToString()), (BaseBO)((BaseViewList)BasePage).dc);
 
                 GridView grv;
                 grv = (GridView)sender;
@@ -405,7 +405,7 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
                     // controls kept in session. At Position 2 the four detail-of-detail controls
                     // are used instead. Null entries are skipped when the filter key is set.
                     IDataControlUI[] dctls2 = new IDataControlUI[5] { 
-                            (IDataControlUI)((BaseViewList)BasePage2).dc, 
+                            ((BaseViewList)BasePage2).dc, 
                             (IDataControlUI)Session[ConstantApp.SESSION_OBJECT_FOR_LIST_DETIL1], 
                             (IDataControlUI)Session[ConstantApp.SESSION_OBJECT_FOR_LIST_DETIL2], 
                             (IDataControlUI)Session[ConstantApp.SESSION_OBJECT_FOR_LIST_DETIL3], 
@@ -414,7 +414,7 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
                     if (Position == 2)//menu 1 (header)
                     {
                         IDataControlUI[] dctls3 = new IDataControlUI[5] { 
-                            (IDataControlUI)((BaseViewList)BasePage2).dc, 
+                            ((BaseViewList)BasePage2).dc, 
                             (IDataControlUI)Session[ConstantApp.SESSION_OBJECT_FOR_LIST_DETIL_DETIL1], 
                             (IDataControlUI)Session[ConstantApp.SESSION_OBJECT_FOR_LIST_DETIL_DETIL2], 
                             (IDataControlUI)Session[ConstantApp.SESSION_OBJECT_FOR_LIST_DETIL_DETIL3], 
@@ -453,18 +453,18 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
 
                 if (err == null)
                 {
-                    ((GridView)ugrv_list).SelectedIndex = int.Parse((string)e.CommandArgument);
+                    ugrv_list.SelectedIndex = int.Parse((string)e.CommandArgument);
 
                     ulbl_title_list2.Text = BasePage2.GetViewListProperties().TitleList;
 
                     string[] strTreeKeys;
-                    strTreeKeys = ((BaseViewList)BasePage2).GetViewListProperties().TreeKeys;
+                    strTreeKeys = BasePage2.GetViewListProperties().TreeKeys;
 
                     // A list with tree keys shows a tree filter instead of the grid when the
                     // Filter view returns rows. The grid is only bound when that view is empty.
                     if (strTreeKeys != null)
                     {
-                        IDataControlUI dc = (IDataControlUI)((BaseViewList)BasePage2).dc;
+                        IDataControlUI dc = ((BaseViewList)BasePage2).dc;
                         IList lst = dc.View("Filter");
                         if (lst.Count > 0)
                         {
@@ -477,8 +477,8 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
                             // The columns and DataKeyNames must be set before BindList, or the
                             // keys of the bound rows would not match the fields of the data
                             // control.
-                            UtilityUI.AddFields(ugrv_list2, ((IDataControlUI)((BaseViewList)BasePage2).dc).GetColumns(), BasePage2.GetViewListProperties().ModeGrid);
-                            ugrv_list2.DataKeyNames = ((IDataControl)(IDataControlUI)((BaseViewList)BasePage2).dc).GetFields();
+                            UtilityUI.AddFields(ugrv_list2, ((BaseViewList)BasePage2).dc.GetColumns(), BasePage2.GetViewListProperties().ModeGrid);
+                            ugrv_list2.DataKeyNames = ((BaseViewList)BasePage2).dc.GetFields();
 
                             err = BasePage2.BindList(false, true);
                             BasePage2.SetModePage();
@@ -486,8 +486,8 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
                     }
                     else
                     {
-                        UtilityUI.AddFields(ugrv_list2, ((IDataControlUI)((BaseViewList)BasePage2).dc).GetColumns(), BasePage2.GetViewListProperties().ModeGrid);
-                        ugrv_list2.DataKeyNames = ((IDataControl)(IDataControlUI)((BaseViewList)BasePage2).dc).GetFields();
+                        UtilityUI.AddFields(ugrv_list2, ((BaseViewList)BasePage2).dc.GetColumns(), BasePage2.GetViewListProperties().ModeGrid);
+                        ugrv_list2.DataKeyNames = ((BaseViewList)BasePage2).dc.GetFields();
                         
                         BasePage2.SetModePage();
                     }
@@ -522,7 +522,7 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
                 // UrlRpt is read by reflection, so the data control must expose a string property
                 // with that name. "&form=1" is appended, so the URL is expected to already contain
                 // a query string.
-                String UrlRpt = (String)((IDataControlUI)((BaseViewList)BasePage).dc).GetType().GetProperty("UrlRpt").GetValue(((IDataControlUI)((BaseViewList)BasePage).dc), null);
+                String UrlRpt = (String)((BaseViewList)BasePage).dc.GetType().GetProperty("UrlRpt").GetValue(((BaseViewList)BasePage).dc, null);
                 String strScript = "javascript:window.showModalDialog('" + UrlRpt + "&form=1','Cetak','status:no;scroll:yes;help:yes;dialogwidth:800px;dialogHeight:600px;dialogHide:true;resizable:0')";
                 Page.ClientScript.RegisterClientScriptBlock(sender.GetType(), "PopupReport", strScript, true);
             }
@@ -561,7 +561,7 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
     {
         if (BasePage != null) {
             // Saves the ticks of the page being left before the page changes.
-            selectedCheckboxes(((GridView)ugrv_list).PageIndex, ((GridView)ugrv_list).PageSize);
+            selectedCheckboxes(ugrv_list.PageIndex, ugrv_list.PageSize);
             Exception err = BasePage.ugrv_list_PageIndexChanging(sender, e);
 
             pnl_list_detil2.Visible = false;
@@ -611,7 +611,7 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
             //berarti ga bisa diedit detilnya!
             try
             {
-                type = (string)grd.DataKeys[int.Parse(e.NewEditIndex.ToString())].Values["Type"];
+                type = (string)grd.DataKeys[e.NewEditIndex].Values["Type"];
                 if (type.Equals("H"))
                 {
                     if (!BasePage.GetViewListProperties().ForceEdit)
@@ -630,12 +630,12 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
             catch (Exception) { }
 
 
-            int EntryStyle = ((BaseViewList)BasePage).GetViewListProperties().EntryStyle;
+            int EntryStyle = BasePage.GetViewListProperties().EntryStyle;
             // This check comes before the bit test, so the two in-grid styles never open the
             // entry panel.
             if (EntryStyle == (int)WebEnumCollection.ViewListPropertiesEntryStyle.GridView_EditRow || EntryStyle == (int)WebEnumCollection.ViewListPropertiesEntryStyle.GridView_EditRow_Description)
             {
-                UtilityUI.SetDataKeysFromGridView((GridView)sender, e.NewEditIndex, (BaseBO)((IDataControlUI)((BaseViewList)BasePage).dc));
+                UtilityUI.SetDataKeysFromGridView((GridView)sender, e.NewEditIndex, (BaseBO)((BaseViewList)BasePage).dc);
                 err = BasePage.ugrv_list_RowEditing(sender, e);
             }
             else
@@ -646,7 +646,7 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
                 upnl_Tree.Visible = false;
                 PnlFindLookup.Visible = false;
 
-                ((GridView)ugrv_list).SelectedIndex = e.NewEditIndex;
+                ugrv_list.SelectedIndex = e.NewEditIndex;
 
                 CommandEventArgs commandEventArgs = new CommandEventArgs("Select", e.NewEditIndex.ToString());
                 GridViewCommandEventArgs eventArgs = new GridViewCommandEventArgs(ugrv_list, commandEventArgs);
@@ -686,7 +686,7 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
     /// </summary>
     protected void ugrv_list_RowUpdating(object sender, GridViewUpdateEventArgs e)
     {
-        ((GridView)ugrv_list).EditIndex = -1;
+        ugrv_list.EditIndex = -1;
         if (BasePage != null) {
             Exception err = BasePage.ugrv_list_RowUpdating(sender, e);
             UtilityUI.ShowError(err, ulbl_Error);
@@ -718,7 +718,7 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
     /// </summary>
     protected void ugrv_list_DataBound(object sender, EventArgs e)
     {
-        GridViewRow gvr = ((GridView)ugrv_list).BottomPagerRow;
+        GridViewRow gvr = ugrv_list.BottomPagerRow;
         if (gvr != null && gvr.Visible == false && ugrv_list.HalCount > 1)
             gvr.Visible = true;
     }
@@ -733,14 +733,14 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
         if (e.Row.RowIndex < 0)
             return;
 
-        IDataControlUI DataCtl = (IDataControlUI)(((BaseViewList)BasePage).dc);
+        IDataControlUI DataCtl = ((BaseViewList)BasePage).dc;
 
-        string[] Fields = ((IDataControl)DataCtl).GetFields();
+        string[] Fields = DataCtl.GetFields();
         object[] vals = new object[Fields.Length];
         for (int Index = 0; Index < vals.Length; Index++)
         {
             string strFieldName = Fields[Index];
-            vals[Index] = ((IDataControl)DataCtl).GetValue(strFieldName);
+            vals[Index] = DataCtl.GetValue(strFieldName);
         }
 
         int ValCol = ((ViewListProperties)DataCtl.GetProperties()).ValidatedCol;
@@ -753,7 +753,7 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
         int masterGridRow = ((GridView)sender).PageIndex * ((GridView)sender).PageSize + e.Row.RowIndex;
         Exception err = null;
 
-        if (masterGridRow == (int)((IDataControl)DataCtl).GetProperty("Nourut").GetValue(DataCtl, null))
+        if (masterGridRow == (int)DataCtl.GetProperty("Nourut").GetValue(DataCtl, null))
             err = DataCtl.ValidateValue(HttpContext.Current);
 
         // The label to mark is named ulbl_LabelVal followed by the ValidatedCol number. If no such
@@ -770,7 +770,7 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
         for (int Index = 0; Index < vals.Length; Index++)
         {
             string strFieldName = Fields[Index];
-            ((IDataControl)DataCtl).SetValue(strFieldName, vals[Index]);
+            DataCtl.SetValue(strFieldName, vals[Index]);
         }
 
         if (e.Row.RowType == DataControlRowType.DataRow)
@@ -806,11 +806,11 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
                 break;
         }
 
-        foreach (GridViewRow row in ((GridView)ugrv_list).Rows)
+        foreach (GridViewRow row in ugrv_list.Rows)
         {
             cb = (CheckBox)row.FindControl("uchk_delete");
             cb.Checked = ((CheckBox)sender).Checked;
-            st = (string)cb.ToolTip;
+            st = cb.ToolTip;
             idx = int.Parse(st);
             select = cb.Checked;
             bbo = (BaseBO)(rows[idx]);            
@@ -860,7 +860,7 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
                 // int.Parse fails on an empty segment, so the stored value must never contain two
                 // bars in a row or a leading or trailing bar. selectedCheckboxes keeps this rule
                 // by building the value with string.Join.
-                IdInt = int.Parse(arrId[i])-((GridView)ugrv_list).PageIndex * ((GridView)ugrv_list).PageSize;
+                IdInt = int.Parse(arrId[i])-ugrv_list.PageIndex * ugrv_list.PageSize;
                 if (_RowIndex == IdInt)
                 {
                     cb.Checked = true;
@@ -889,7 +889,7 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
         {
             catIDList.AddRange(arrId);
         }
-        foreach (GridViewRow row in ((GridView)ugrv_list).Rows)
+        foreach (GridViewRow row in ugrv_list.Rows)
         {
             CheckBox cb = (CheckBox)(row.Cells[0].FindControl("uchk_delete"));
             // This is the absolute row number. For example, pageIndex 2, pageSize 10 and RowIndex
