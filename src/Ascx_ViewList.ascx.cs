@@ -136,10 +136,6 @@ public class Ascx_ViewList : System.Web.UI.UserControl
                 string tp = e.Row.DataItemIndex.ToString();
                 uchk_delete.ToolTip = tp;
             }
-            else if (e.Row.RowType == DataControlRowType.Header)
-            {
-                CheckBox cchkDelete = (CheckBox)e.Row.FindControl("chkAll");
-            }
             UtilityUI.ShowError(ex, ulbl_Error);
         }
     }

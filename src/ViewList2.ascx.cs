@@ -250,8 +250,6 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
             {
                 UtilityUI.SetDataKeysFromGridView((GridView)sender, int.Parse(e.CommandArgument.ToString()), (BaseBO)((BaseViewList)BasePage).dc);
 
-                GridView grv;
-                grv = (GridView)sender;
                 try
                 {
                     // Position 1 is the detail level, so the tab to open is chosen here. Position
@@ -262,19 +260,17 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
                         // reflection first, then SESSION_LINK2 when that is 0, and
                         // DefaultTabListDetil only if the reflection fails and SESSION_LINK2 is
                         // also missing.
-                        int datakeys = BasePage.GetViewListProperties().DefaultTabListDetil;
+                        int tab = BasePage.GetViewListProperties().DefaultTabListDetil;
                         try
                         {
-                            IDataControlUI dc;
-                            dc = (IDataControlUI)((IViewList)Container).GetDataControl();
-                            datakeys = (int)dc.GetType().GetProperty("Position").GetValue(dc, null);
-                            datakeys = (datakeys == 0) ? (int.Parse(Session[ConstantApp.SESSION_LINK2].ToString())) : datakeys;
+                            IDataControlUI dc = (IDataControlUI)((IViewList)Container).GetDataControl();
+                            tab = (int)dc.GetType().GetProperty("Position").GetValue(dc, null);
+                            tab = (tab == 0) ? (int.Parse(Session[ConstantApp.SESSION_LINK2].ToString())) : tab;
                         }
-                        catch (Exception) { datakeys = (datakeys == 0) ? (int.Parse(Session[ConstantApp.SESSION_LINK2].ToString())) : datakeys; }
+                        catch (Exception) { tab = (tab == 0) ? (int.Parse(Session[ConstantApp.SESSION_LINK2].ToString())) : tab; }
 
 
-                        string strvar;
-                        strvar = Request["var"];
+                        string strvar = Request["var"];
                         // A request value var=2 pins SESSION_LINK2 to tab 1 instead of the
                         // computed tab.
                         if (strvar == "2")
@@ -283,12 +279,10 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
                         }
                         else
                         {
-                            Session[ConstantApp.SESSION_LINK2] = datakeys.ToString();
+                            Session[ConstantApp.SESSION_LINK2] = tab.ToString();
                         }
 
-                        int Index;
-                        Index = datakeys;
-                        ((IDataControlUI)((IViewList)Container).GetDataControl()).SetLinkKey(HttpContext.Current, Index);
+                        ((IDataControlUI)((IViewList)Container).GetDataControl()).SetLinkKey(HttpContext.Current, tab);
                         // SESSION_LINK must hold a numeric string. It picks which set of stored
                         // objects (for example DETIL2, LOOKUP2 and DETIL_DETIL2a to 2d) becomes
                         // the active set. A value outside 1 to 4 leaves the previous set in place.
@@ -457,8 +451,7 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
 
                     ulbl_title_list2.Text = BasePage2.GetViewListProperties().TitleList;
 
-                    string[] strTreeKeys;
-                    strTreeKeys = BasePage2.GetViewListProperties().TreeKeys;
+                    string[] strTreeKeys = BasePage2.GetViewListProperties().TreeKeys;
 
                     // A list with tree keys shows a tree filter instead of the grid when the
                     // Filter view returns rows. The grid is only bound when that view is empty.
