@@ -200,7 +200,7 @@ public class Ascx_ViewList : System.Web.UI.UserControl
                 // Only the list at Position 1 reloads its filter and its rows before editing.
                 if (RefreshFilter && Position == 1)
                 {
-                    BasePage.BindDataFormEntry(((BaseViewList)BasePage).ugrv_filter, 1);
+                    BasePage.BindDataFormEntry(((BaseViewList)BasePage).ugrv_filter, Position);
                     BasePage.BindList(true);
                 }
                 
