@@ -624,8 +624,8 @@ public class Ascx_ViewList2 : System.Web.UI.UserControl
 
 
             int EntryStyle = BasePage.GetViewListProperties().EntryStyle;
-            // This check comes before the bit test, so the two in-grid styles never open the
-            // entry panel.
+            // Only a style that is exactly one of the in-grid styles edits in the grid; a style
+            // that also carries the GridView_EditRow_Form bit opens the entry panel below.
             if (EntryStyle == (int)WebEnumCollection.ViewListPropertiesEntryStyle.GridView_EditRow || EntryStyle == (int)WebEnumCollection.ViewListPropertiesEntryStyle.GridView_EditRow_Description)
             {
                 UtilityUI.SetDataKeysFromGridView((GridView)sender, e.NewEditIndex, (BaseBO)((BaseViewList)BasePage).dc);
